@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no fields or methods, so attaching it changes nothing.
+/// </summary>
+public class UISongLoader : MonoBehaviour
+{
+}
