@@ -1,0 +1,106 @@
+// Stand-in for the Unity engine: Coroutine, the yield instructions, AsyncOperation and
+// UnityEngine.SceneManagement. EngineLoop steps the coroutines.
+using System.Collections;
+
+namespace UnityEngine
+{
+    public class YieldInstruction
+    {
+    }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal readonly MonoBehaviour owner;
+        internal readonly IEnumerator routine;
+        internal bool finished;
+        internal EngineLoop.WaitKind waitKind;
+        internal object waitFor;
+        internal double waitUntil;
+        internal int yieldFrame;
+        internal bool yieldedAtEndOfFrame;
+
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
+        {
+            this.owner = owner;
+            this.routine = routine;
+        }
+    }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float seconds;
+
+        public WaitForSeconds(float seconds)
+        {
+            this.seconds = seconds;
+        }
+    }
+
+    public class WaitForSecondsRealtime : YieldInstruction
+    {
+        public float waitTime;
+
+        public WaitForSecondsRealtime(float time)
+        {
+            waitTime = time;
+        }
+    }
+
+    public sealed class WaitForEndOfFrame : YieldInstruction
+    {
+    }
+
+    public class AsyncOperation : YieldInstruction
+    {
+        internal bool done;
+
+        public bool isDone
+        {
+            get { return done; }
+        }
+
+        public float progress
+        {
+            get { return done ? 1f : 0.9f; }
+        }
+
+        public bool allowSceneActivation { get; set; } = true;
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene
+    {
+        private readonly string sceneName;
+
+        internal Scene(string sceneName)
+        {
+            this.sceneName = sceneName;
+        }
+
+        public string name
+        {
+            get { return sceneName; }
+        }
+    }
+
+    // Loads happen at the next frame step: see EngineLoop.
+    public static class SceneManager
+    {
+        public static AsyncOperation LoadSceneAsync(string sceneName)
+        {
+            return EngineLoop.QueueScene(sceneName);
+        }
+
+        public static void LoadScene(string sceneName)
+        {
+            EngineLoop.QueueScene(sceneName);
+        }
+
+        public static Scene GetActiveScene()
+        {
+            return new Scene(EngineLoop.ActiveScene);
+        }
+    }
+}
