@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using ArabicSupport;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.Networking;
 using UnityEngine.UI;
 
 /// <summary>

@@ -20,6 +20,11 @@ public class LoadSongNames : MonoBehaviour
 
     private List<UISongItem> songItems;
 
+    public SongData.Song[] Songs
+    {
+        get { return datas.songs; }
+    }
+
     private void Start()
     {
         songItems = new List<UISongItem>();

@@ -5,3 +5,8 @@
 public class onAction<T1, T2>
 {
 }
+
+/// <summary>
+/// Handler of a one-value event, such as ConfigManager's countdown and new-winner events.
+/// </summary>
+public delegate void onAction<T>(T value);

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Text;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Networking;
-using Facebook.MiniJSON;
 using AssemblyCSharp;
 			#if UNITY_ADS
 using UnityEngine.Advertisements;
@@ -300,7 +298,7 @@ namespace ENET.API
 				} else {
 					request.device_id = " ";
 				}
-				request.language = ENET.GameConst.LanguageToInt(PlayerPrefs.GetString("language", Language.English.ToString()));
+				request.language = GameConst.LanguageToInt(PlayerPrefs.GetString("language", Language.English.ToString()));
 				if (type == LoginType.Email)
 				{
 					url = URL_SERVER + API_POST_LOGIN;
@@ -1708,7 +1706,7 @@ namespace ENET.API
 						string jsonResponse = Encryptor.Decrypt (w.text);
 						Debug.Log(jsonResponse);
 
-						GET_Notifications.Response response = JsonUtility.FromJson<GET_Notifications.Response> (jsonResponse);
+						POST_UpdateUserInfo.Response response = JsonUtility.FromJson<POST_UpdateUserInfo.Response> (jsonResponse);
 						wrapper.SetContent (response, true);
 					} else {
 						Debug.Log (w.error);

@@ -1,11 +1,9 @@
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 using AssemblyCSharp;
-using Facebook.MiniJSON;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using UnityEngine.Networking;
 
 namespace ENET.API
 {
@@ -116,7 +114,7 @@ namespace ENET.API
 
 			// The stored language name falls back to English and is converted to the server's
 			// integer code.
-			request.language = ENET.GameConst.LanguageToInt(PlayerPrefs.GetString("language", Language.English.ToString()));
+			request.language = GameConst.LanguageToInt(PlayerPrefs.GetString("language", Language.English.ToString()));
 			Instance.api.POST_Register (request, callback);
 		}
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using ENET.API;
-using ENET.API.Extensions;
 using UnityEngine;
 using UnityEngine.UI;
 

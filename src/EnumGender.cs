@@ -1,0 +1,5 @@
+public enum EnumGender
+{
+    Male,
+    Female
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// A service SystemGenerator starts and waits for.
+/// </summary>
+public interface ISystem
+{
+    float progress { get; }
+
+    void StartSystem();
+}
