@@ -13,7 +13,6 @@ public class PopupMusic : MonoBehaviour
     public void Show()
     {
         gameObject.SetActive(true);
-        songLoader.GetSongData();
     }
 
     public void Hide()
