@@ -48,6 +48,10 @@ public class UIGameplay : MonoBehaviour
         {
             StopCoroutine(coroutineMain);
         }
+        if (coroutineResume != null)
+        {
+            StopCoroutine(coroutineResume);
+        }
     }
 
     private void onGameSetUp()
