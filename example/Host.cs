@@ -197,14 +197,18 @@ public class Host
             output.WriteLine("login ok: " + email + ", coins " + UserInformation.Instance.Coins);
             return;
         }
+        output.WriteLine("login refused: " + RefusalText(answer));
+    }
+
+    // What the player is told of a failed call: no connection, or the first error's text.
+    private static string RefusalText(MessageWrapper answer)
+    {
         if (answer.IsError || answer.Message == null)
         {
-            output.WriteLine("login failed: no connection");
-            return;
+            return Localization.Get(2122);
         }
         BaseResponse refusal = answer.Message;
-        string text = refusal.errors != null && refusal.errors.Length > 0 ? Localization.Get(refusal.errors[0]) : refusal.message;
-        output.WriteLine("login refused: " + text);
+        return refusal.errors != null && refusal.errors.Length > 0 ? Localization.Get(refusal.errors[0]) : refusal.message;
     }
 
     private void CallApi(string[] args)
@@ -239,6 +243,10 @@ public class Host
         });
         string json = answer.Message == null ? "null" : JsonUtility.ToJson(answer.Message);
         output.WriteLine("IsSuccess=" + answer.IsSuccess + ", IsError=" + answer.IsError + ", Message=" + json);
+        if (!answer.IsSuccess)
+        {
+            output.WriteLine("refused: " + RefusalText(answer));
+        }
     }
 
     // A static field of GameConst, or dataGame.NAME on GameConst.dataGame.
