@@ -56,7 +56,16 @@ public class ConfigManager
 
     void LoadConfigFromServer()
     {
+        APIConnector.Get_ShopItems(OnGetShopItemsResponse);
+    }
 
+    void OnGetShopItemsResponse(MessageWrapper wrapper)
+    {
+        if (wrapper.IsSuccess)
+        {
+            var message = wrapper.Message as GET_ShopItem.Response;
+            Visas = new List<ItemInfo>(message.data.packs);
+        }
     }
 
     bool isGetCoin = false;

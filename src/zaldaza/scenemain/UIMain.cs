@@ -3,7 +3,7 @@ using UnityEngine;
 namespace zaldaza.scenemain
 {
     /// <summary>
-    /// The bar shown with the home popup.
+    /// The bar shown with the home popup; its coin button opens get more coins.
     /// </summary>
     public class UIMain : MonoBehaviour
     {
@@ -15,6 +15,12 @@ namespace zaldaza.scenemain
         public void HideMain()
         {
             gameObject.SetActive(false);
+        }
+
+        public void OnClickCoin()
+        {
+            PopupMainControl.Instance.popupGetMoreCoin.Show();
+            PopupMainControl.Instance.popupHome.Hide();
         }
     }
 }
