@@ -3,7 +3,8 @@ using UnityEngine;
 namespace flapyBird
 {
     /// <summary>
-    /// Starts the second game: the first 3-2-1 count-down leads into the level timer.
+    /// Starts the second game: the first 3-2-1 count-down leads into the level timer. As with the
+    /// resume count-down, a pause is ignored while it runs.
     /// </summary>
     public class GameManager : MonoBehaviour
     {
@@ -14,7 +15,12 @@ namespace flapyBird
 
         void Start()
         {
-            countDown.OnStartCountDown(uiGamePlay.FirstPlayGameCountDown);
+            PlayerController.isReady = true;
+            countDown.OnStartCountDown(delegate
+            {
+                PlayerController.isReady = false;
+                uiGamePlay.FirstPlayGameCountDown();
+            });
         }
     }
 }
