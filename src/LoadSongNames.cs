@@ -53,7 +53,8 @@ public class LoadSongNames : MonoBehaviour
                 foreach (var song in datas.songs)
                 {
                     var songItem = getItem();
-
+                    songItem.LoadSong(System.Array.IndexOf(datas.songs, song), song);
+                    songItem.SetCaller(GetComponent<PopupMusic>());
                 }
 
                 // Appends to the label text rather than replacing it.
