@@ -39,16 +39,6 @@ public static class SceneMain
         return Make.Add<T>(Make.Obj(name, parent, false));
     }
 
-    // A hidden message with one button.
-    private static PopupNotification Notification(string name, Transform parent)
-    {
-        PopupNotification notification = Popup<PopupNotification>(name, parent);
-        Make.Set(notification, "txtTitle", Make.Text("Title", notification.transform));
-        Make.Set(notification, "txtMessage", Make.Text("Message", notification.transform));
-        Make.Set(notification, "txtButton", Make.Text("Button", notification.transform));
-        return notification;
-    }
-
     // Sets each named Text field of target to a new Text under parent, named as the field
     // without its "txt".
     private static void Texts(Component target, Transform parent, params string[] fields)
@@ -81,7 +71,7 @@ public static class SceneMain
         Make.Set(home, "loadingObj", Make.Obj("Loading", t).transform);
         TweenColor cup = Make.Add<TweenColor>(Make.Image("Cup", t).gameObject);
         Make.Set(home, "tweenCup", cup);
-        Make.Set(home, "popupNotify", Notification("PopupNotification", t));
+        Make.Set(home, "popupNotify", Make.Notification("PopupNotification", t));
 
         // The countries: the chosen one's name and flag, and the list of rows cloned from the
         // row template, with the check mark on the chosen row.
@@ -174,7 +164,7 @@ public static class SceneMain
         ItemIAP item = Make.Add<ItemIAP>(Make.Obj("ItemIAP", items));
         Texts(item, item.transform, "txtCoin", "txtPrice");
         Make.Set(shop, "item", item);
-        Make.Set(shop, "popupBuySuccess", Notification("PopupBuySuccess", t));
+        Make.Set(shop, "popupBuySuccess", Make.Notification("PopupBuySuccess", t));
         return shop;
     }
 
