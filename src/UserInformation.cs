@@ -35,7 +35,6 @@ public class UserInformation
     public void SetUserData(UserData data)
     {
         userData = data;
-        GameConst.iMyCoin = data.user.coin;
     }
 
     /// <summary>
@@ -45,7 +44,6 @@ public class UserInformation
     public void BalanceCoin(int coin, bool isSync)
     {
         userData.user.coin += coin;
-        GameConst.iMyCoin = userData.user.coin;
         if (!isSync)
         {
             Debug.Log("Coins credited: " + coin + ", balance " + userData.user.coin);
