@@ -11,21 +11,9 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         private readonly string content;
-        private readonly byte[] data;
-
-        public TextAsset() : this(string.Empty)
-        {
-        }
-
-        public TextAsset(string text)
-        {
-            content = text ?? string.Empty;
-            data = Encoding.UTF8.GetBytes(content);
-        }
 
         internal TextAsset(byte[] bytes)
         {
-            data = bytes;
             content = Encoding.UTF8.GetString(bytes);
             if (content.Length > 0 && content[0] == '\uFEFF')
             {
@@ -36,11 +24,6 @@ namespace UnityEngine
         public string text
         {
             get { return content; }
-        }
-
-        public byte[] bytes
-        {
-            get { return data; }
         }
 
         public override string ToString()
@@ -76,10 +59,6 @@ namespace UnityEngine
         {
             pixelWidth = width;
             pixelHeight = height;
-        }
-
-        public void Apply()
-        {
         }
     }
 
@@ -190,26 +169,14 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        private readonly Texture2D spriteTexture;
-
         internal Sprite(Texture2D texture)
         {
-            spriteTexture = texture;
             name = texture == null ? string.Empty : texture.name;
-        }
-
-        public Texture2D texture
-        {
-            get { return spriteTexture; }
         }
     }
 
     public class Font : Object
     {
-        public Font()
-        {
-        }
-
         public Font(string name)
         {
             this.name = name;
@@ -218,7 +185,6 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
-        public float length { get; internal set; }
     }
 
     // Records what is played; no sound, no log.
@@ -273,12 +239,6 @@ namespace UnityEngine
     public class MeshFilter : Component
     {
         public Mesh mesh;
-
-        public Mesh sharedMesh
-        {
-            get { return mesh; }
-            set { mesh = value; }
-        }
     }
 
     public class Renderer : Component
@@ -288,8 +248,6 @@ namespace UnityEngine
 
     public class SpriteRenderer : Renderer
     {
-        public Sprite sprite;
-        public Color color = Color.white;
     }
 
     // Files under Resources/ next to the program, by path without extension.

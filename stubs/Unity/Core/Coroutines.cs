@@ -58,49 +58,17 @@ namespace UnityEngine
         {
             get { return done; }
         }
-
-        public float progress
-        {
-            get { return done ? 1f : 0.9f; }
-        }
-
-        public bool allowSceneActivation { get; set; } = true;
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        private readonly string sceneName;
-
-        internal Scene(string sceneName)
-        {
-            this.sceneName = sceneName;
-        }
-
-        public string name
-        {
-            get { return sceneName; }
-        }
-    }
-
     // Loads happen at the next frame step: see EngineLoop.
     public static class SceneManager
     {
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             return EngineLoop.QueueScene(sceneName);
-        }
-
-        public static void LoadScene(string sceneName)
-        {
-            EngineLoop.QueueScene(sceneName);
-        }
-
-        public static Scene GetActiveScene()
-        {
-            return new Scene(EngineLoop.ActiveScene);
         }
     }
 }

@@ -42,17 +42,6 @@ namespace UnityEngine
             get { return activeScene; }
         }
 
-        // True while a scene builder runs: AddComponent then defers Awake/OnEnable.
-        public static bool IsBuilding
-        {
-            get { return building; }
-        }
-
-        public static int FrameCount
-        {
-            get { return Time.frameCount; }
-        }
-
         // The host registers one builder a scene; LoadSceneAsync(name) runs it at the next frame.
         public static void RegisterScene(string sceneName, Action builder)
         {
@@ -75,14 +64,6 @@ namespace UnityEngine
                 {
                     yield return go;
                 }
-            }
-        }
-
-        public static void RunFrames(int count)
-        {
-            for (int i = 0; i < count; i++)
-            {
-                Step();
             }
         }
 
@@ -155,6 +136,8 @@ namespace UnityEngine
             if (!sceneBuilders.TryGetValue(sceneName, out builder))
             {
                 Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings.");
+                pendingOperations.ForEach(operation => operation.done = true);
+                pendingOperations.Clear();
                 return;
             }
             List<GameObject> doomed = new List<GameObject>();
@@ -562,7 +545,6 @@ namespace UnityEngine
         {
             PointerEventData data = new PointerEventData();
             data.position = Input.mousePosition;
-            data.pressPosition = data.position;
             foreach (MonoBehaviour b in scripts.ToArray())
             {
                 IPointerDownHandler handler = b as IPointerDownHandler;
@@ -598,17 +580,6 @@ namespace UnityEngine
             coroutines.Add(coroutine);
             Advance(coroutine);
             return coroutine;
-        }
-
-        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine c in coroutines)
-            {
-                if (ReferenceEquals(c.owner, owner) && ReferenceEquals(c.routine, routine))
-                {
-                    c.finished = true;
-                }
-            }
         }
 
         internal static void StopAllCoroutines(MonoBehaviour owner)
@@ -806,7 +777,6 @@ namespace UnityEngine
             GameObject copy = new GameObject(source.name);
             copy.activeSelfFlag = source.activeSelfFlag;
             copy.tag = source.tag;
-            copy.layer = source.layer;
             map[source] = copy;
             map[source.transform] = copy.transform;
             copy.transform.localPosition = source.transform.localPosition;
@@ -970,7 +940,7 @@ namespace UnityEngine
                 return;
             }
             bool trigger = self.isTrigger || other.isTrigger;
-            object argument = trigger ? (object)other : new Collision2D(other, self);
+            object argument = trigger ? (object)other : new Collision2D(other);
             string methodName = trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D";
             SendToObject(self.gameObject, methodName, argument);
             Rigidbody2D body = self.attachedRigidbody;

@@ -20,21 +20,6 @@ namespace UnityEngine
             get { return new Vector2(0f, 0f); }
         }
 
-        public static Vector2 one
-        {
-            get { return new Vector2(1f, 1f); }
-        }
-
-        public static Vector2 operator +(Vector2 a, Vector2 b)
-        {
-            return new Vector2(a.x + b.x, a.y + b.y);
-        }
-
-        public static Vector2 operator -(Vector2 a, Vector2 b)
-        {
-            return new Vector2(a.x - b.x, a.y - b.y);
-        }
-
         public static Vector2 operator *(Vector2 a, float d)
         {
             return new Vector2(a.x * d, a.y * d);
@@ -48,11 +33,6 @@ namespace UnityEngine
         public static bool operator !=(Vector2 a, Vector2 b)
         {
             return !(a == b);
-        }
-
-        public static implicit operator Vector3(Vector2 v)
-        {
-            return new Vector3(v.x, v.y, 0f);
         }
 
         public static implicit operator Vector2(Vector3 v)
@@ -131,17 +111,7 @@ namespace UnityEngine
             return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         }
 
-        public static Vector3 operator -(Vector3 a)
-        {
-            return new Vector3(-a.x, -a.y, -a.z);
-        }
-
         public static Vector3 operator *(Vector3 a, float d)
-        {
-            return new Vector3(a.x * d, a.y * d, a.z * d);
-        }
-
-        public static Vector3 operator *(float d, Vector3 a)
         {
             return new Vector3(a.x * d, a.y * d, a.z * d);
         }
@@ -346,28 +316,14 @@ namespace UnityEngine
             this.a = a;
         }
 
-        public Color(float r, float g, float b) : this(r, g, b, 1f)
-        {
-        }
-
         public static Color white
         {
             get { return new Color(1f, 1f, 1f, 1f); }
         }
 
-        public static Color black
-        {
-            get { return new Color(0f, 0f, 0f, 1f); }
-        }
-
         public static Color gray
         {
             get { return new Color(0.5f, 0.5f, 0.5f, 1f); }
-        }
-
-        public static Color clear
-        {
-            get { return new Color(0f, 0f, 0f, 0f); }
         }
 
         public static Color Lerp(Color from, Color to, float t)
@@ -419,15 +375,6 @@ namespace UnityEngine
             return value > max ? max : value;
         }
 
-        public static int Clamp(int value, int min, int max)
-        {
-            if (value < min)
-            {
-                return min;
-            }
-            return value > max ? max : value;
-        }
-
         public static float Clamp01(float value)
         {
             return Clamp(value, 0f, 1f);
@@ -438,26 +385,16 @@ namespace UnityEngine
             return Math.Abs(f);
         }
 
-        public static float Lerp(float a, float b, float t)
-        {
-            return a + (b - a) * Clamp01(t);
-        }
-
         public static float Floor(float f)
         {
             return (float)Math.Floor(f);
         }
     }
 
-    // Seeded with a fixed value so runs are repeatable; InitState reseeds it.
+    // Seeded with a fixed value so runs are repeatable.
     public static class Random
     {
-        private static System.Random generator = new System.Random(12345);
-
-        public static void InitState(int seed)
-        {
-            generator = new System.Random(seed);
-        }
+        private static readonly System.Random generator = new System.Random(12345);
 
         public static float value
         {

@@ -87,27 +87,12 @@ namespace UnityEngine
             return !(a == b);
         }
 
-        public static implicit operator bool(Object o)
-        {
-            return !IsNull(o);
-        }
-
         internal Object ShallowCopy()
         {
             Object copy = (Object)MemberwiseClone();
             copy.instanceId = nextId++;
             copy.isDestroyed = false;
             return copy;
-        }
-
-        public static Object Instantiate(Object original)
-        {
-            return EngineLoop.Clone(original, null, false, Vector3.zero, Quaternion.identity);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return EngineLoop.Clone(original, parent, false, Vector3.zero, Quaternion.identity);
         }
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
@@ -162,12 +147,6 @@ namespace UnityEngine
         internal bool keepOnLoad;
         internal bool isPrefab;
         private readonly Transform ownTransform;
-
-        public int layer;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name)
         {
@@ -231,11 +210,6 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component
         {
             return (T)EngineLoop.AddComponent(this, typeof(T));
-        }
-
-        public Component AddComponent(Type componentType)
-        {
-            return EngineLoop.AddComponent(this, componentType);
         }
 
         public T GetComponent<T>()
@@ -306,12 +280,6 @@ namespace UnityEngine
             get { return owner.transform; }
         }
 
-        public string tag
-        {
-            get { return owner.tag; }
-            set { owner.tag = value; }
-        }
-
         public bool CompareTag(string otherTag)
         {
             return owner.CompareTag(otherTag);
@@ -348,11 +316,6 @@ namespace UnityEngine
                 EngineLoop.Refresh(this);
             }
         }
-
-        public bool isActiveAndEnabled
-        {
-            get { return enabledFlag && !isDestroyed && owner.activeInHierarchy; }
-        }
     }
 
     public class MonoBehaviour : Behaviour
@@ -368,16 +331,6 @@ namespace UnityEngine
             {
                 routine.finished = true;
             }
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            EngineLoop.StopCoroutine(this, routine);
-        }
-
-        public void StopAllCoroutines()
-        {
-            EngineLoop.StopAllCoroutines(this);
         }
     }
 
@@ -395,11 +348,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
     public sealed class ContextMenu : Attribute
     {
-        public readonly string menuItem;
-
         public ContextMenu(string itemName)
         {
-            menuItem = itemName;
         }
     }
 }

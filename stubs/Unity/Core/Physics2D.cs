@@ -57,11 +57,6 @@ namespace UnityEngine
             new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, 0.5f), new Vector2(-0.5f, 0.5f)
         };
 
-        public int pathCount
-        {
-            get { return 1; }
-        }
-
         public int GetTotalPointCount()
         {
             return points == null ? 0 : points.Length;
@@ -88,46 +83,21 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float angularVelocity;
-        public float gravityScale = 1f;
-        public bool isKinematic;
     }
 
     public class Collision2D
     {
         private readonly Collider2D other;
-        private readonly Collider2D self;
 
-        internal Collision2D(Collider2D collider, Collider2D otherCollider)
+        internal Collision2D(Collider2D collider)
         {
             other = collider;
-            self = otherCollider;
         }
 
         // The other object's collider, as in Unity.
         public Collider2D collider
         {
             get { return other; }
-        }
-
-        public Collider2D otherCollider
-        {
-            get { return self; }
-        }
-
-        public GameObject gameObject
-        {
-            get { return other.gameObject; }
-        }
-
-        public Transform transform
-        {
-            get { return other.transform; }
-        }
-
-        public Rigidbody2D rigidbody
-        {
-            get { return other.attachedRigidbody; }
         }
     }
 }

@@ -137,16 +137,6 @@ namespace UnityEngine
             }
         }
 
-        public static void DeleteAll()
-        {
-            lock (gate)
-            {
-                EnsureLoaded();
-                ints.Clear();
-                strings.Clear();
-            }
-        }
-
         public static void Save()
         {
             lock (gate)

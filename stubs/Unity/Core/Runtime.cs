@@ -124,11 +124,6 @@ namespace UnityEngine
             }
         }
 
-        public static bool IsPointerHeld
-        {
-            get { return pointerHeld; }
-        }
-
         internal static bool PointerWentDown
         {
             get { return pointerDown; }
@@ -144,13 +139,7 @@ namespace UnityEngine
 
     public static class Screen
     {
-        private static int screenWidth = 1080;
         private static int screenHeight = 1920;
-
-        public static int width
-        {
-            get { return screenWidth; }
-        }
 
         public static int height
         {
@@ -171,7 +160,6 @@ namespace UnityEngine
     {
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
 
-        public static event LogCallback logMessageReceived;
         public static event LogCallback logMessageReceivedThreaded;
 
         // Raised by Quit; the host stops when it sees it.
@@ -206,14 +194,9 @@ namespace UnityEngine
 
         internal static void RaiseLog(string condition, string stackTrace, LogType type)
         {
-            LogCallback main = logMessageReceived;
             LogCallback threaded = logMessageReceivedThreaded;
             try
             {
-                if (main != null)
-                {
-                    main(condition, stackTrace, type);
-                }
                 if (threaded != null)
                 {
                     threaded(condition, stackTrace, type);

@@ -1,11 +1,10 @@
 // Stand-in for the Unity engine: Transform. A plain hierarchy where the world position is the
 // parent's world position plus localPosition (no parent scale or rotation applied to positions).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
@@ -199,11 +198,6 @@ namespace UnityEngine
             SetSiblingIndex(int.MaxValue);
         }
 
-        public void Translate(Vector3 translation)
-        {
-            Translate(translation, Space.Self);
-        }
-
         public void Translate(Vector3 translation, Space relativeTo)
         {
             if (relativeTo == Space.World)
@@ -232,11 +226,6 @@ namespace UnityEngine
             {
                 rotation = delta * rotation;
             }
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return children.ToArray().GetEnumerator();
         }
     }
 }

@@ -168,11 +168,6 @@ namespace UnityEngine
             }
         }
 
-        public string url
-        {
-            get { return requestUrl; }
-        }
-
         public bool isDone
         {
             get

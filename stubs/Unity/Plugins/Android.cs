@@ -125,11 +125,6 @@ namespace UnityEngine
             }
         }
 
-        public string ClassName
-        {
-            get { return javaClass; }
-        }
-
         public void Call(string methodName, params object[] args)
         {
             Dispatch(methodName, args ?? new object[0], typeof(void));
@@ -140,19 +135,9 @@ namespace UnityEngine
             return (T)Dispatch(methodName, args ?? new object[0], typeof(T));
         }
 
-        public void CallStatic(string methodName, params object[] args)
-        {
-            DispatchStatic(methodName, args ?? new object[0], typeof(void));
-        }
-
         public T CallStatic<T>(string methodName, params object[] args)
         {
             return (T)DispatchStatic(methodName, args ?? new object[0], typeof(T));
-        }
-
-        public T Get<T>(string fieldName)
-        {
-            return (T)DefaultResult(typeof(T), fieldName);
         }
 
         // A string field answers its own name (e.g. "ACTION_SEND").
@@ -170,7 +155,7 @@ namespace UnityEngine
             {
                 return (T)(object)fieldName;
             }
-            return (T)DefaultResult(typeof(T), fieldName);
+            return (T)DefaultResult(typeof(T));
         }
 
         private object Dispatch(string methodName, object[] args, Type resultType)
@@ -217,7 +202,7 @@ namespace UnityEngine
             {
                 return AndroidPhone.SongsJson();
             }
-            return DefaultResult(resultType, methodName);
+            return DefaultResult(resultType);
         }
 
         private object DispatchStatic(string methodName, object[] args, Type resultType)
@@ -228,7 +213,7 @@ namespace UnityEngine
                 uri.textValue = Text(args, 0);
                 return uri;
             }
-            return DefaultResult(resultType, methodName);
+            return DefaultResult(resultType);
         }
 
         private static string Text(object[] args, int index)
@@ -240,7 +225,7 @@ namespace UnityEngine
             return Convert.ToString(args[index], System.Globalization.CultureInfo.InvariantCulture);
         }
 
-        private static object DefaultResult(Type resultType, string memberName)
+        private static object DefaultResult(Type resultType)
         {
             if (resultType == typeof(void))
             {

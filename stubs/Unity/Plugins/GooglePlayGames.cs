@@ -7,8 +7,6 @@ namespace GooglePlayGames.BasicApi
 {
     public class PlayGamesClientConfiguration
     {
-        public static readonly PlayGamesClientConfiguration DefaultConfiguration = new Builder().Build();
-
         private readonly bool requireGooglePlus;
 
         private PlayGamesClientConfiguration(bool requireGooglePlus)

@@ -20,32 +20,10 @@ public abstract class UITweener : MonoBehaviour
     private float factor;
     private float direction = 1f;
 
-    public float tweenFactor
-    {
-        get { return factor; }
-        set { factor = Mathf.Clamp01(value); }
-    }
-
     public void PlayForward()
     {
-        Play(true);
-    }
-
-    public void PlayReverse()
-    {
-        Play(false);
-    }
-
-    public void Play(bool forward)
-    {
-        direction = forward ? 1f : -1f;
+        direction = 1f;
         enabled = true;
-    }
-
-    public void ResetToBeginning()
-    {
-        factor = direction > 0f ? 0f : 1f;
-        OnUpdate(factor, false);
     }
 
     private void Update()

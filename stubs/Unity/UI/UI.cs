@@ -7,8 +7,6 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
 
     public delegate void UnityAction<T0>(T0 arg0);
-
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 }
 
 namespace UnityEngine.EventSystems
@@ -33,7 +31,6 @@ namespace UnityEngine.EventSystems
     public class PointerEventData : BaseEventData
     {
         public Vector2 position;
-        public Vector2 pressPosition;
     }
 }
 
