@@ -17,16 +17,11 @@ public class Host
     public const int AnswerFrameLimit = 600;
 
     private readonly TextWriter output;
-    private readonly StringBuilder lastOutput = new StringBuilder();
     private bool paused;
-
-    public Host() : this(null)
-    {
-    }
 
     public Host(TextWriter writer)
     {
-        output = new TeeWriter(writer ?? Console.Out, lastOutput);
+        output = writer ?? Console.Out;
         Debug.Output = output;
         Application.quitting += OnQuit;
         EngineLoop.RegisterScene("scn_login", SceneLogin.Build);
@@ -38,12 +33,6 @@ public class Host
     // True once the game called Application.Quit.
     public bool Stopped { get; private set; }
 
-    // Everything written (host lines and script logs) during the last Execute.
-    public string LastOutput
-    {
-        get { return lastOutput.ToString(); }
-    }
-
     private void OnQuit()
     {
         Stopped = true;
@@ -51,7 +40,7 @@ public class Host
 
     public void RunFrames(int count)
     {
-        for (int i = 0; i < count && !Stopped; i++)
+        for (int i = 0; i < count && !Stopped && !paused; i++)
         {
             EngineLoop.Step();
         }
@@ -59,7 +48,6 @@ public class Host
 
     public void Execute(string line)
     {
-        lastOutput.Clear();
         if (Stopped || line == null)
         {
             return;
@@ -378,55 +366,5 @@ public class Host
             path = p.name + "/" + path;
         }
         return path;
-    }
-
-    // Writes to the host's output and keeps a copy for LastOutput.
-    private sealed class TeeWriter : TextWriter
-    {
-        private readonly TextWriter target;
-        private readonly StringBuilder copy;
-
-        public TeeWriter(TextWriter target, StringBuilder copy)
-        {
-            this.target = target;
-            this.copy = copy;
-        }
-
-        public override Encoding Encoding
-        {
-            get { return target.Encoding; }
-        }
-
-        public override void Write(char value)
-        {
-            lock (copy)
-            {
-                target.Write(value);
-                copy.Append(value);
-            }
-        }
-
-        public override void Write(string value)
-        {
-            lock (copy)
-            {
-                target.Write(value);
-                copy.Append(value);
-            }
-        }
-
-        public override void WriteLine(string value)
-        {
-            lock (copy)
-            {
-                target.WriteLine(value);
-                copy.Append(value).Append(Environment.NewLine);
-            }
-        }
-
-        public override void Flush()
-        {
-            target.Flush();
-        }
     }
 }
