@@ -6,14 +6,15 @@ using Microsoft.AspNetCore.Builder;
 
 /// <summary>
 /// Base of the tests that run the game: the server stand-in on 127.0.0.1 (one for the run), a
-/// fresh PlayerPrefs folder and the host as the program builds it.
+/// fresh PlayerPrefs folder (deleted after the test) and the host as the program builds it.
 /// </summary>
-public abstract class GameTest
+public abstract class GameTest : IDisposable
 {
     private static WebApplication server;
 
     protected readonly StringWriter output = new StringWriter();
     protected readonly Host host;
+    private readonly string prefs;
 
     protected GameTest()
     {
@@ -22,12 +23,21 @@ public abstract class GameTest
             server = GameServerApp.Start("http://127.0.0.1:0");
         }
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Urls.First() + "/");
-        string prefs = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        prefs = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", prefs);
         GameConst.dataGame = new DataGame();
         GameConst.username = string.Empty;
         GameConst.isLogin = false;
         host = new Host(output);
+    }
+
+    public void Dispose()
+    {
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+        if (Directory.Exists(prefs))
+        {
+            Directory.Delete(prefs, true);
+        }
     }
 
     /// <summary>
