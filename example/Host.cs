@@ -6,6 +6,7 @@ using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using ENET.API;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -57,7 +58,13 @@ public class Host
         {
             return;
         }
-        string[] parts = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+        // Words, or "text in double quotes" that may hold spaces.
+        List<string> words = new List<string>();
+        foreach (Match m in Regex.Matches(line, "\"([^\"]*)\"|\\S+"))
+        {
+            words.Add(m.Groups[1].Success ? m.Groups[1].Value : m.Value);
+        }
+        string[] parts = words.ToArray();
         string[] args = new string[parts.Length - 1];
         Array.Copy(parts, 1, args, 0, args.Length);
         try
@@ -259,7 +266,7 @@ public class Host
         output.WriteLine(name + " = " + value);
     }
 
-    // Calls a public method of the active component whose type's simple name is TYPE.
+    // Calls a public method of the component TYPE or TYPE#N (see FindComponent).
     private void Click(string[] args)
     {
         string target = args[0];
@@ -268,21 +275,9 @@ public class Host
         {
             throw new ArgumentException("usage: click TYPE.METHOD ARG...");
         }
-        string typeName = target.Substring(0, dot);
         string methodName = target.Substring(dot + 1);
-        Component component = null;
-        foreach (Component c in UnityEngine.Object.FindObjectsOfType<Component>())
-        {
-            if (c.GetType().Name == typeName)
-            {
-                component = c;
-                break;
-            }
-        }
-        if (component == null)
-        {
-            throw new ArgumentException("no active " + typeName);
-        }
+        Component component = FindComponent(target.Substring(0, dot));
+        string typeName = component.GetType().Name;
         int count = args.Length - 1;
         MethodInfo method = null;
         foreach (MethodInfo m in component.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance))
@@ -314,11 +309,41 @@ public class Host
         }
     }
 
+    // The N-th component (from 1; TYPE alone is the first) whose type's simple name is TYPE, in
+    // the order screen lists objects. When none is active, one of an inactive scene object, as a
+    // wired Unity button reaches it.
+    private static Component FindComponent(string name)
+    {
+        int hash = name.IndexOf('#');
+        string typeName = hash < 0 ? name : name.Substring(0, hash);
+        int index = hash < 0 ? 1 : int.Parse(name.Substring(hash + 1), CultureInfo.InvariantCulture);
+        List<Component> found = new List<Component>();
+        for (int pass = 0; pass < 2 && found.Count == 0; pass++)
+        {
+            foreach (Component c in UnityEngine.Object.FindObjectsOfType<Component>(pass == 1))
+            {
+                if (c.GetType().Name == typeName)
+                {
+                    found.Add(c);
+                }
+            }
+        }
+        if (index < 1 || index > found.Count)
+        {
+            throw new ArgumentException("no " + name + " (" + found.Count + " found)");
+        }
+        return found[index - 1];
+    }
+
     private static object Convert(string text, Type type)
     {
         if (type == typeof(string))
         {
-            return text == "\"\"" ? string.Empty : text;
+            return text;
+        }
+        if (typeof(Component).IsAssignableFrom(type))
+        {
+            return FindComponent(text);
         }
         if (type == typeof(string[]))
         {

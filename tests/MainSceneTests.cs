@@ -485,8 +485,7 @@ public class MainSceneTests : GameTest
     {
         Register("AE");
         Enter();
-        EngineLoop.LiveObjects().Select(o => o.GetComponent<PopupFriendIt>()).First(p => p != null).Show();
-        Run("wait 0.1");
+        Run("click PopupFriendIt.Show", "wait 0.1");
         string[] texts = { "Title", "DesTitle", "Search", "SelectAll", "Invite", "Cancel" };
         Assert.Equal(new[] { "Friend it", "Invite your friends", "Search", "Select all", "Invite", "Cancel" }, texts.Select(t => Shown("PopupFriendIt/" + t)));
     }

@@ -455,11 +455,13 @@ namespace UnityEngine
             scripts.RemoveAll(b => b.isDestroyed);
         }
 
-        internal static IEnumerable<Object> FindActive(Type type)
+        // Scene objects and their components of the type: the active ones, or with includeInactive
+        // the inactive ones too; never a template or what is under one.
+        internal static IEnumerable<Object> FindObjects(Type type, bool includeInactive)
         {
             foreach (GameObject go in objects.ToArray())
             {
-                if (go.isDestroyed || !go.activeInHierarchy)
+                if (go.isDestroyed || !(includeInactive ? !UnderPrefab(go) : go.activeInHierarchy))
                 {
                     continue;
                 }
@@ -475,6 +477,18 @@ namespace UnityEngine
                     }
                 }
             }
+        }
+
+        private static bool UnderPrefab(GameObject go)
+        {
+            for (Transform t = go.transform; (object)t != null; t = t.parent)
+            {
+                if (t.gameObject.isPrefab)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         // ---- Messages ----

@@ -122,7 +122,7 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            foreach (Object found in EngineLoop.FindActive(typeof(T)))
+            foreach (Object found in EngineLoop.FindObjects(typeof(T), false))
             {
                 return (T)found;
             }
@@ -131,8 +131,13 @@ namespace UnityEngine
 
         public static T[] FindObjectsOfType<T>() where T : Object
         {
+            return FindObjectsOfType<T>(false);
+        }
+
+        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object
+        {
             List<T> result = new List<T>();
-            foreach (Object found in EngineLoop.FindActive(typeof(T)))
+            foreach (Object found in EngineLoop.FindObjects(typeof(T), includeInactive))
             {
                 result.Add((T)found);
             }
