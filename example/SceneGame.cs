@@ -28,8 +28,9 @@ public static class SceneGame
         Make.Set(player, "col", Make.Add<BoxCollider2D>(body));
         player.tranCamera = camera.transform;
 
-        // The death effect, hidden until the player dies.
-        GameObject effect = Make.Obj("DeadEffect", body.transform, false);
+        // The death effect: active from the start, so that its Start hides the particles before
+        // the first death shows them.
+        GameObject effect = Make.Obj("DeadEffect", body.transform);
         GameObject[] particles = new GameObject[3];
         for (int i = 0; i < particles.Length; i++)
         {

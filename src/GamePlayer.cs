@@ -150,5 +150,6 @@ public class GamePlayer : MonoBehaviour {
         direction = Vector3.zero;
         GameSystem.State.EndGame(false);
         effect.SetActive(true);
+        effect.GetComponent<GamePlayerDeadEffect>().Spawn(transform.position);
     }
 }

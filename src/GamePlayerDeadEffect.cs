@@ -5,8 +5,9 @@ public class GamePlayerDeadEffect : MonoBehaviour {
 
     private void Start()
     {
-        // Particles start hidden until Spawn is called.
+        // Particles start hidden until Spawn is called, and hide again on a restart.
         ResetEffect();
+        GameSystem.State.onGamePrestart += GameSystem_State_onGamePrestart;
     }
 
     private void GameSystem_State_onGamePrestart()

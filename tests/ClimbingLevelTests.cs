@@ -41,17 +41,18 @@ public class ClimbingLevelTests : GameTest
             host.RunFrames(1);
         }
         Assert.True(GamePlayer.isDie);
-        float deathY = body.position.y;
-        GameObject effect = Make.Get<GameObject>(player, "effect");
-        Assert.True(effect.activeSelf);
+        Vector3 death = body.position;
+        GameObject[] particles = Make.Get<GameObject[]>(Find<GamePlayerDeadEffect>(), "particles");
         Assert.DoesNotContain("Level 1 lost", Run("wait 1"));
-        Assert.Equal(deathY, body.position.y);
+        Assert.Equal(death.y, body.position.y);
+        Assert.All(particles, p => Assert.True(p.activeInHierarchy && p.transform.position == death));
 
         // Space restarts in place, but the loss already under way is still reported.
         string restarted = Run("key Space", "screen");
         Assert.Contains("UIGameplay/TimeCountDown: 30", restarted);
         Assert.False(GamePlayer.isDie);
         Assert.InRange(body.position.y, 0f, 0.1f);
+        Assert.All(particles, p => Assert.False(p.activeSelf));
         Assert.Contains("Level 1 lost, reported", Run("wait 1.2"));
         Assert.Equal("scn_main", EngineLoop.ActiveScene);
     }
@@ -133,23 +134,24 @@ public class ClimbingLevelTests : GameTest
     [Fact]
     public void ATriggerStartsItsObstacleAndResetPutsItBack()
     {
-        Run("set dataGame.isLevelBlock true", "set dataGame.iLevelChoose 3", "scene scn_game");
+        Run("set dataGame.isLevelBlock true", "set dataGame.iLevelChoose 3", "scene scn_game", "wait 1");
         GameTrigger trigger = Find<GameTrigger>();
         GameElementTrigger element = Make.Get<GameElementTrigger[]>(trigger, "triggers")[0];
-        element.InitTrigger();
         Vector3 position = element.transform.position;
         Quaternion rotation = element.transform.rotation;
-        Run("wait 1");
         Assert.False(element.enabled);
-        Assert.True(element.transform.position == position && element.transform.rotation == rotation);
 
-        Find<GamePlayer>().transform.position = trigger.transform.position;
+        Transform player = Find<GamePlayer>().transform;
+        player.position = trigger.transform.position;
         Run("wait 1");
         Assert.True(element.enabled);
         Assert.False(element.transform.position == position && element.transform.rotation == rotation);
 
-        element.ResetTrigger();
-        Run("wait 1");
+        // The player runs into the moved obstacle; Space after the end stops it and puts it back.
+        player.position = element.transform.position;
+        Run("wait 0.1");
+        Assert.True(GamePlayer.isDie);
+        Run("key Space", "wait 1");
         Assert.False(element.enabled);
         Assert.True(element.transform.position == position && element.transform.rotation == rotation);
     }
