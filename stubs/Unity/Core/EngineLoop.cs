@@ -461,7 +461,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in objects.ToArray())
             {
-                if (go.isDestroyed || !(includeInactive ? !UnderPrefab(go) : go.activeInHierarchy))
+                if (go.isDestroyed || (includeInactive ? UnderPrefab(go) : !go.activeInHierarchy))
                 {
                     continue;
                 }
