@@ -244,9 +244,10 @@ public class ApiTests : GameTest
     public void UserInfoAndFreeCoinsFollowTheServerRules()
     {
         string email = SignUpAndLogin();
-        POST_UpdateUserInfo.Response info = Ok<POST_UpdateUserInfo.Response>(c => APIConnector.Post_UpdateUserInfo("New Name", "", "0501", "02/02/2002", 2, "SA",
+        POST_UpdateUserInfo.Response info = Ok<POST_UpdateUserInfo.Response>(c => APIConnector.Post_UpdateUserInfo("New Name", "avatar_7.png", "0501", "02/02/2002", 2, "SA",
             "Tower", "Main St", "Riyadh", "11564", "0502", "Park", "Saudi Arabia", c));
         Assert.Equal("New Name", info.data.user.fullname);
+        Assert.Equal("avatar_7.png", info.data.user.avatar);
         Assert.Equal("Main St", info.data.user.shipping.street);
         Assert.Equal(4009, Refused(c => APIConnector.Post_UpdateUserInfo("N", "", "", "", 1, "XX", "", "", "", "", "", "", "", c)));
         Ok<BaseResponse>(c => APIConnector.Post_ShippingDetails("0509", c));

@@ -209,6 +209,7 @@ namespace GameServer
             }
             Account user = call.User;
             user.Fullname = fullname;
+            user.Avatar = call.Text("avatar");
             user.Mobile = call.Text("mobile");
             user.Dob = call.Text("dob");
             user.Gender = call.Number("gender");

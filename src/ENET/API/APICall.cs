@@ -212,14 +212,16 @@ namespace ENET.API
 
 			private static IEnumerator pingGoogle() {
 
-				WWW www = new WWW ("http://google.com");
-				yield return www;
-				if (www.error != null) {
+				using (WWW www = new WWW ("http://google.com"))
+				{
+					yield return www;
+					if (www.error != null) {
 
-					PopupControl.Instance.ShowNotification(Localization.Get(2004), Localization.Get(2122), Localization.Get(1024));
-				}
-				else {
-					PopupControl.Instance.ShowNotification(Localization.Get(2004), Localization.Get(3044), Localization.Get(1024));
+						PopupControl.Instance.ShowNotification(Localization.Get(2004), Localization.Get(2122), Localization.Get(1024));
+					}
+					else {
+						PopupControl.Instance.ShowNotification(Localization.Get(2004), Localization.Get(3044), Localization.Get(1024));
+					}
 				}
 			}
 

@@ -482,6 +482,7 @@ namespace ENET.API
 		{
 			POST_UpdateUserInfo.Request request = new POST_UpdateUserInfo.Request ();
 			request.fullname = fullname;
+			request.avatar = avatar;
 			request.mobile = mobile;
 			request.dob = dob;
 			request.gender = gender;

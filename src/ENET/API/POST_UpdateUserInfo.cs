@@ -10,6 +10,7 @@ namespace ENET.API
         public class Request : BaseRequest
         {
             public string fullname;
+            public string avatar;
             public string mobile;
             public string dob;
             public int gender;
