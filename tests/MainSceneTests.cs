@@ -173,6 +173,11 @@ public class MainSceneTests : GameTest
         {
             Assert.Equal(product, Shown(Slide + "Result/SlideProduct/Products/Product(Clone)/Name"));
             Assert.Equal("2 prizes", Shown(Slide + "Result/Count"));
+            // A single prize dragged to the end of the slider stays at the start.
+            ScrollRect slider = Make.Get<ScrollRect>(Main.popupSlideItem, "slideProduct");
+            slider.horizontalNormalizedPosition = 1;
+            Run("click PopupSlideItem.OnValueChange");
+            Assert.Equal(0f, slider.horizontalNormalizedPosition);
         }
         else
         {
@@ -265,6 +270,16 @@ public class MainSceneTests : GameTest
         Assert.Equal(position, slider.horizontalNormalizedPosition);
         Assert.Equal(position > 0, Make.Get<GameObject>(Main.popupSlideItem, "objBtnBack").activeSelf);
         Assert.Equal(position < 1, Make.Get<GameObject>(Main.popupSlideItem, "objBtnNext").activeSelf);
+    }
+
+    [Fact]
+    public void ACountryWithoutPrizesAfterOneWithPrizesHidesBackAndNext()
+    {
+        UsCarousel();
+        Run("click PopupSlideItem.moveScroll 1", "click PopupSlideItem.LoadItemByCountry FR", "wait 0.5");
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType<UIProduct>());
+        Assert.False(Make.Get<GameObject>(Main.popupSlideItem, "objBtnBack").activeSelf);
+        Assert.False(Make.Get<GameObject>(Main.popupSlideItem, "objBtnNext").activeSelf);
     }
 
     [Theory]

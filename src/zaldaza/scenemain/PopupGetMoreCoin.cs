@@ -50,6 +50,10 @@ namespace zaldaza.scenemain
                 txtHoldIt2.text = Localization.Get(2146);
                 textSeconds.text = "--";
             }
+            else
+            {
+                txtHoldIt2.text = Localization.Get(2012);
+            }
         }
 
         /// <summary>

@@ -79,10 +79,14 @@ namespace zaldaza.scenemain
             LoadLocalizationUI();
 
             // Hides the widgets from the previous opening before the list is emptied; the
-            // GameObjects stay under tfParrent and are not destroyed.
+            // template stays under tfParrent and its clones are destroyed.
             for (int i = 0; i < list.Count; i++)
             {
                 list[i].gameObject.SetActive(false);
+                if (list[i] != item)
+                {
+                    Destroy(list[i].gameObject);
+                }
             }
 
             if (list != null)
@@ -112,8 +116,8 @@ namespace zaldaza.scenemain
             {
                 ItemShareNew widget;
                 // The serialized template serves as slot 0 whenever it is not already in the list;
-                // every other slot is a fresh clone. Clones from earlier openings are never
-                // reused, so each Show adds three more children under tfParrent.
+                // every other slot is a fresh clone, and Show destroys those of the previous
+                // opening.
                 if (i == 0 && !list.Contains(item))
                 {
                     widget = item;

@@ -126,6 +126,8 @@ namespace zaldaza.scenemain
             if(productInfos.Length == 0)
             {
                 textCountProduct.text = Localization.Get(2097);
+                objBtnBack.SetActive(false);
+                objBtnNext.SetActive(false);
                 return;
             }
 
@@ -137,7 +139,11 @@ namespace zaldaza.scenemain
             }
 
             this.EnableButton(0);
-            // The first indicator is highlighted white; SetSlide greys the previous one.
+            // The first indicator is highlighted white, and the one highlighted before is greyed.
+            if (objCurrent != null)
+            {
+                objCurrent.GetComponent<Image>().color = Color.gray;
+            }
             objCurrent = smallTemplates[0];
             objCurrent.GetComponent<Image>().color = Color.white;
             slideProduct.horizontalNormalizedPosition = 0;
@@ -238,6 +244,8 @@ namespace zaldaza.scenemain
                 
                 if (productInfos.Length == 0)
                 {
+                    objBtnBack.SetActive(false);
+                    objBtnNext.SetActive(false);
                     m_loadingDone = true;
                     return;
                 }
@@ -248,6 +256,10 @@ namespace zaldaza.scenemain
                 }
 
                 this.EnableButton(0);
+                if (objCurrent != null)
+                {
+                    objCurrent.GetComponent<Image>().color = Color.gray;
+                }
                 objCurrent = smallTemplates[0];
                 objCurrent.GetComponent<Image>().color = Color.white;
                 slideProduct.horizontalNormalizedPosition = 0;
@@ -327,14 +339,13 @@ namespace zaldaza.scenemain
             {
                 currentProduct = 0;
             }
-            // With one product Length-1 is 0 and the next line divides 0 by 0, giving NaN as the
-            // position.
             if (currentProduct >= productInfos.Length - 1)
             {
                 currentProduct = productInfos.Length - 1;
             }
-            // Maps the index to a 0..1 scroll position, e.g. product 2 of 5 gives 2/4 = 0.5.
-            slideProduct.horizontalNormalizedPosition = (float)currentProduct / (productInfos.Length - 1);
+            // Maps the index to a 0..1 scroll position, e.g. product 2 of 5 gives 2/4 = 0.5; a
+            // single product stays at 0.
+            slideProduct.horizontalNormalizedPosition = productInfos.Length > 1 ? (float)currentProduct / (productInfos.Length - 1) : 0;
             currentProductTxt.text = productInfos[currentProduct].name;
             EnableButton(currentProduct);
 
