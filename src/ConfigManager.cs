@@ -86,12 +86,17 @@ public class ConfigManager
     void OnGetFreeCoinResponse(MessageWrapper wrapper)
     {
         var message = wrapper.Message as GET_FreeCoin.Response;
+        if (wrapper.IsError)
+        {
+            APIConnector.ShowError(true);
+            return;
+        }
         if (wrapper.IsSuccess)
         {
             Debug.Log(JsonUtility.ToJson(wrapper));
             UserInformation.Instance.UserData.user.coin = message.data.coin;
             UserInformation.Instance.BalanceCoin(0, true);
-            message.data.next_free_coin_in_second = message.data.next_free_coin_in_second;
+            countDownCoin = message.data.next_free_coin_in_second;
             SetValueChange();
         }
         // Status above 1 is treated as an error. If the balance is still under 5, the wait falls

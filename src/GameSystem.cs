@@ -222,8 +222,14 @@ public class GameSystem : MonoBehaviour {
 
     private void _Restart()
     {
-        // Restart reruns setup only; the tiles already built are kept.
+        // Restart reruns setup; the tiles already built are kept, and those hidden below the
+        // player are shown again.
         state.SetupGame();
+        for (int i = 0; i < indexTileRun; i++)
+        {
+            gos[i].SetActive(true);
+        }
+        indexTileRun = 0;
     }
 
     private void Update()

@@ -26,11 +26,12 @@ public class ItemFriend : MonoBehaviour {
     }
 
     IEnumerator GetTexture(string url) {
-        WWW _Http = new WWW(url);
-        yield return _Http;
+        using (WWW _Http = new WWW(url)) {
+            yield return _Http;
 
-        if (string.IsNullOrEmpty(_Http.error)) {
-            avata.texture = _Http.texture;
+            if (string.IsNullOrEmpty(_Http.error)) {
+                avata.texture = _Http.texture;
+            }
         }
     }
 

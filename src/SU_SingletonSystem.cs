@@ -59,7 +59,10 @@ public class SU_SingletonSystem<T> : MonoBehaviour, ISystem where T : MonoBehavi
 
 	protected virtual void OnDestroy ()
 	{
-		instance = null;
+		// A destroyed copy leaves the live instance in place.
+		if (instance == this) {
+			instance = null;
+		}
 	}
 
 }

@@ -17,7 +17,7 @@ public class SelvavoShake : MonoBehaviour
         // A call made while a shake is running is ignored.
         if (!isRunning)
         {
-            shakeDuration += duration;
+            shakeDuration = duration;
             this.magnitude = magnitude;
             StartCoroutine(Shake());
         }

@@ -215,7 +215,8 @@ public class UIGamePlayFlappyBird : MonoBehaviour
     {
         Debug.Log("----------: " + s);
         Debug.Log(Time.realtimeSinceStartup);
-        if (pauseStatus == false)
+        // Only a return from a pause counts, not the call as the object starts.
+        if (pauseStatus == false && isPaused)
         {
             // Takes off the whole seconds spent paused: paused at 100.0 and back at 107.6 removes
             // 7, so a budget of 10 becomes 3.
@@ -233,6 +234,7 @@ public class UIGamePlayFlappyBird : MonoBehaviour
         }
         // Stamps both pausing and returning, so the next return measures only the time since the
         // app went to the background.
+        isPaused = pauseStatus;
         s = Time.realtimeSinceStartup;
     }
 

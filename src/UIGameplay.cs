@@ -157,10 +157,14 @@ public class UIGameplay : MonoBehaviour
 
     /// <summary>
     /// Restarts the game clock from the current countDownGame. The remaining pause budget is kept,
-    /// but OnClickStop refills it on the next pause.
+    /// but OnClickStop refills it on the next pause. Does nothing once the player is dead.
     /// </summary>
     public void OnClickPlay()
     {
+        if (GamePlayer.isDie)
+        {
+            return;
+        }
         GamePlayer.isPause = false;
         if (coroutineMain != null)
         {
@@ -202,7 +206,9 @@ public class UIGameplay : MonoBehaviour
 
     void OnApplicationPause(bool pauseStatus)
     {
-        if (!pauseStatus)
+        // Only a return from a pause counts, not the call as the object starts, and not once the
+        // game has ended.
+        if (!pauseStatus && isPaused && !GamePlayer.isDie)
         {
             // Whole seconds spent away are taken from the pause budget: 30 left and 12.7 s away
             // gives 18. Exactly 0 is not below zero, so CountDownResumeGame then refills it to
@@ -220,6 +226,7 @@ public class UIGameplay : MonoBehaviour
             }
         }
         // Recorded on both pause and resume, so the next resume measures from the last change.
+        isPaused = pauseStatus;
         s = Time.realtimeSinceStartup;
     }
 

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using ENET.API;
 using GameServer;
@@ -285,12 +283,8 @@ public class ApiTests : GameTest
     public void DeadServerIsAnErrorAndTheProbeShowsNoConnection()
     {
         Run("scene scn_login");
-        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
         string url = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port + "/");
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", ClosedPortUrl());
         try
         {
             MessageWrapper answer = Call(c => APIConnector.Get_ListCountry(c));

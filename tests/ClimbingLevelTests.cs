@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -52,6 +53,7 @@ public class ClimbingLevelTests : GameTest
         Assert.Contains("UIGameplay/TimeCountDown: 30", restarted);
         Assert.False(GamePlayer.isDie);
         Assert.InRange(body.position.y, 0f, 0.1f);
+        Assert.Equal(new[] { 0, 26, 51, 77, 102 }, Map().Where(t => t.gameObject.activeSelf).Select(t => (int)Math.Round(t.position.y)).Take(5));
         Assert.All(particles, p => Assert.False(p.activeSelf));
         Assert.Contains("Level 1 lost, reported", Run("wait 1.2"));
         Assert.Equal("scn_main", EngineLoop.ActiveScene);
@@ -129,6 +131,30 @@ public class ClimbingLevelTests : GameTest
         // The level timer does not run while paused.
         Assert.Contains("UIGameplay/TimeCountDown: 30", screen);
         Assert.False(GamePlayer.isDie);
+    }
+
+    [Fact]
+    public void TheAppReturnAsTheLevelStartsLeavesItRunning()
+    {
+        // Unity sends OnApplicationPause(false) as the objects start.
+        string screen = Run("set dataGame.isLevelBlock false", "scene scn_game", "resume", "wait 2", "screen");
+        Assert.DoesNotContain("UIGameplay/Pause", screen);
+        Assert.Contains("UIGameplay/TimeCountDown: 28", screen);
+    }
+
+    [Fact]
+    public void AfterTheLossNeitherPlayNorAnAppReturnEndsTheLevelAgain()
+    {
+        Run("set dataGame.isLevelBlock false", "scene scn_game", "click UIGameplay.OnClickStop");
+        List<bool> ends = new List<bool>();
+        GameSystem.State.onGameEnd += isWin => ends.Add(isWin);
+        for (int i = 0; i < 2400 && !GamePlayer.isDie; i++)
+        {
+            host.RunFrames(1);
+        }
+        Assert.Contains("UIGameplay/Pause/TimeRemaining: 00", Run("click UIGameplay.OnClickPlay", "screen"));
+        Run("pause", "wait 31", "resume");
+        Assert.Equal(new[] { false }, ends);
     }
 
     [Fact]

@@ -59,7 +59,10 @@ public class FlapyTests : GameTest
     [Fact]
     public void TimeAwayComesOffThePauseBudgetInWholeSeconds()
     {
-        string screen = Run("scene scn_game_flapy", "wait 6", "pause", "wait 7.5", "resume", "screen");
+        // The app has been up a while when Unity sends OnApplicationPause(false) as the objects
+        // start; only the time away after a pause counts.
+        EngineLoop.AdvanceRealtime(1);
+        string screen = Run("scene scn_game_flapy", "resume", "wait 6", "pause", "wait 7.5", "resume", "screen");
         Assert.Contains("PausePanel/TimeRemaining: 23", screen);
     }
 

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using GameServer;
 using Microsoft.AspNetCore.Builder;
 
@@ -51,6 +53,18 @@ public abstract class GameTest : IDisposable
             host.Execute(line);
         }
         return output.ToString().Substring(before.Length);
+    }
+
+    /// <summary>
+    /// An address on this machine where nothing listens: a call to it fails as with no connection.
+    /// </summary>
+    protected static string ClosedPortUrl()
+    {
+        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return "http://127.0.0.1:" + port + "/";
     }
 
     /// <summary>

@@ -378,6 +378,25 @@ public class MainSceneTests : GameTest
         Assert.Equal(Localization.Get(3005), Shown(Notice));
     }
 
+    [Fact]
+    public void AFreeCoinRequestWithoutAConnectionShowsTheNoConnectionNotice()
+    {
+        Register("AE");
+        Enter();
+        string url = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", ClosedPortUrl());
+        try
+        {
+            ConfigManager.Instance.countDownCoin = 1;
+            Run("wait 1.2");
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
+        }
+        Assert.Equal(Localization.Get(2122), Shown(Notice));
+    }
+
     // Job 7
     private void OpenShop()
     {

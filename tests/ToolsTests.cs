@@ -25,6 +25,11 @@ public class ToolsTests : GameTest
         Assert.Matches(@"<color=yellow>\[[^\]]+\]careful</color>", shown);
         Assert.Matches(@"<color=red>\[[^\]]+\]broken - e : ", shown);
         Assert.True(Object.FindObjectOfType<SystemGenerator>().IsLoadingDone());
+        // Copies made later destroy themselves, each one, and the first stays the instance.
+        GameObject system = HelperSystem.Instance.gameObject;
+        Object.Instantiate(system);
+        Object.Instantiate(system);
+        host.RunFrames(1);
         Assert.Single(Object.FindObjectsOfType<HelperSystem>());
         Assert.Single(Object.FindObjectsOfType<GooglePlusInit>());
         Assert.True(PlayGamesPlatform.Configuration.IsRequiringGooglePlus);
@@ -178,6 +183,14 @@ public class ToolsTests : GameTest
         host.RunFrames(2);
         Assert.Equal(start, go.transform.position);
         Assert.InRange(moved, 0.1f, 0.5f);
+
+        // A shake after the first one has ended lasts its own duration.
+        host.RunFrames(1);
+        Assert.False(shake.isRunning);
+        shake.ShakeCamera(0.5f, 1f);
+        host.RunFrames(63);
+        Assert.False(shake.isRunning);
+        Assert.Equal(start, go.transform.position);
     }
 
     // Even-odd ray test.
