@@ -467,8 +467,8 @@ public class MainSceneTests : GameTest
         Run("click PopupShareFriendsNew.OnClickShare", "wait 1");
         AndroidIntent intent = AndroidPhone.StartedIntents.Last();
         Assert.Equal("com.snapchat.android", intent.Package);
-        string image = intent.Extras["EXTRA_STREAM"].Substring("file://".Length);
-        Assert.Equal(Application.persistentDataPath, Path.GetDirectoryName(image));
+        Assert.StartsWith("content://" + AndroidPhone.PackageName + ".fileprovider/", intent.Extras["EXTRA_STREAM"]);
+        string image = Path.Combine(Application.persistentDataPath, Path.GetFileName(intent.Extras["EXTRA_STREAM"]));
         Assert.Equal(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Resources", "ImageShareSocial.png")), File.ReadAllBytes(image));
         Assert.Equal(11, Coins);
     }

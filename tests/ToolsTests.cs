@@ -124,8 +124,11 @@ public class ToolsTests : GameTest
         Assert.Equal(("ACTION_SEND", "text/plain"), (text.Action, text.Type));
         Assert.StartsWith("https://play.google.com/", text.Extras["EXTRA_TEXT"]);
         Assert.Equal(("ACTION_SEND", "image/png"), (image.Action, image.Type));
-        string path = image.Extras["EXTRA_STREAM"].Substring("file://".Length);
-        Assert.StartsWith(Application.persistentDataPath, path);
+        // A content URI of the app's file provider, which the app may let the target read.
+        string uri = image.Extras["EXTRA_STREAM"];
+        Assert.StartsWith("content://" + AndroidPhone.PackageName + ".fileprovider/", uri);
+        Assert.Equal(AndroidPhone.FlagGrantReadUriPermission, image.Flags);
+        string path = Path.Combine(Application.persistentDataPath, Path.GetFileName(uri));
         Assert.Equal(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Resources", "ImageShareSocial.png")), File.ReadAllBytes(path));
     }
 

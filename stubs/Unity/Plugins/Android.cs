@@ -1,7 +1,8 @@
 // Stand-in for the phone: AndroidJavaObject, AndroidJavaClass, AndroidJavaProxy,
 // AndroidJavaRunnable and AndroidJavaException. Calls answer defaults, or a new object for an
 // object result. AndroidPhone holds what a test can see or drive: the intents started, the
-// apps that are not installed, the shown date picker, and the music folder.
+// apps that are not installed, the shown date picker, and the music folder. As on Android 7 and
+// later, an intent carrying a file:// URI is refused; the app's file provider gives content URIs.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -26,11 +27,18 @@ namespace UnityEngine
         public string Action;
         public string Type;
         public string Package;
+        public int Flags;
         public readonly Dictionary<string, string> Extras = new Dictionary<string, string>();
     }
 
     public static class AndroidPhone
     {
+        // The package name of the app, as the activity's getPackageName answers it.
+        public const string PackageName = "com.example.game";
+
+        // Intent.FLAG_GRANT_READ_URI_PERMISSION.
+        public const int FlagGrantReadUriPermission = 1;
+
         // Every intent startActivity was called with, in order.
         public static readonly List<AndroidIntent> StartedIntents = new List<AndroidIntent>();
 
@@ -151,6 +159,10 @@ namespace UnityEngine
                 }
                 return (T)(object)activity;
             }
+            if (typeof(T) == typeof(int) && fieldName == "FLAG_GRANT_READ_URI_PERMISSION")
+            {
+                return (T)(object)AndroidPhone.FlagGrantReadUriPermission;
+            }
             if (typeof(T) == typeof(string))
             {
                 return (T)(object)fieldName;
@@ -176,6 +188,9 @@ namespace UnityEngine
                     case "putExtra":
                         intent.Extras[Text(args, 0) ?? string.Empty] = Text(args, 1);
                         return this;
+                    case "addFlags":
+                        intent.Flags |= Convert.ToInt32(args[0]);
+                        return this;
                 }
             }
             if (methodName == "runOnUiThread" && args.Length > 0 && args[0] is AndroidJavaRunnable)
@@ -186,12 +201,23 @@ namespace UnityEngine
             if (methodName == "startActivity" && args.Length > 0 && args[0] is AndroidJavaObject)
             {
                 AndroidIntent started = ((AndroidJavaObject)args[0]).intent ?? new AndroidIntent();
+                foreach (string extra in started.Extras.Values)
+                {
+                    if (extra != null && extra.StartsWith("file://", StringComparison.Ordinal))
+                    {
+                        throw new AndroidJavaException("android.os.FileUriExposedException: " + extra + " exposed beyond app through ClipData.Item.getUri()");
+                    }
+                }
                 if (started.Package != null && AndroidPhone.MissingPackages.Contains(started.Package))
                 {
                     throw new AndroidJavaException("android.content.ActivityNotFoundException: No Activity found to handle Intent { pkg=" + started.Package + " }");
                 }
                 AndroidPhone.StartedIntents.Add(started);
                 return null;
+            }
+            if (javaClass == "android.app.Activity" && methodName == "getPackageName")
+            {
+                return AndroidPhone.PackageName;
             }
             if (javaClass == "android.app.DatePickerDialog" && methodName == "show")
             {
@@ -211,6 +237,13 @@ namespace UnityEngine
             {
                 AndroidJavaObject uri = new AndroidJavaObject("android.net.Uri");
                 uri.textValue = Text(args, 0);
+                return uri;
+            }
+            // FileProvider.getUriForFile(context, authority, file): content://AUTHORITY/files/NAME.
+            if (javaClass == "androidx.core.content.FileProvider" && methodName == "getUriForFile")
+            {
+                AndroidJavaObject uri = new AndroidJavaObject("android.net.Uri");
+                uri.textValue = "content://" + Text(args, 1) + "/files/" + Path.GetFileName(Text(((AndroidJavaObject)args[2]).arguments, 0));
                 return uri;
             }
             return DefaultResult(resultType);
