@@ -13,13 +13,13 @@ public class ItemShareNew : MonoBehaviour {
     [SerializeField]
     private Image imgBg;
 
-    public void Load(ShareModel friendModel) {
-        shareModel = friendModel;
+    public void Load(ShareModel shareModel) {
+        this.shareModel = shareModel;
         // The name field is displayed as the coin count, e.g. "50" shows "50 coins".
-        this.coin.text = friendModel.name +" coins";
+        this.coin.text = shareModel.name +" coins";
         // Lowercased so the key matches lowercase asset names under a Resources "shareicon"
         // folder; a missing asset yields null, blanking the icon.
-        this.avata.texture = Resources.Load<Texture2D>("shareicon/" + friendModel.url.ToLower());
+        this.avata.texture = Resources.Load<Texture2D>("shareicon/" + shareModel.url.ToLower());
         this.imgBg.enabled = false;
     }
 

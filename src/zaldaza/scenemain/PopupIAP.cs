@@ -56,7 +56,7 @@ namespace zaldaza.scenemain
                 }
                 else
                 {
-                    GameObject go = Instantiate(item.gameObject, tfParrentItem) as GameObject;
+                    GameObject go = Instantiate(item.gameObject, tfParrentItem);
                     go.transform.localPosition = Vector3.one;
                     go.transform.localScale = Vector3.one;
                     itemIAP = go.GetComponent<ItemIAP>();

@@ -47,7 +47,7 @@ namespace zaldaza.scenemain
 
         private ItemShareNew oldItem;
 
-        private ItemShareNew itemFriendClick;
+        private ItemShareNew itemShareClick;
 
         /// <summary>
         /// Filled in by SendSuccess before the server call, so the limit notice names the limit of
@@ -124,7 +124,7 @@ namespace zaldaza.scenemain
                 }
                 else
                 {
-                    GameObject go = Instantiate(item.gameObject, tfParrent) as GameObject;
+                    GameObject go = Instantiate(item.gameObject, tfParrent);
                     go.transform.localPosition = Vector3.one;
                     go.transform.localScale = Vector3.one;
                     widget = go.GetComponent<ItemShareNew>();
@@ -171,15 +171,15 @@ namespace zaldaza.scenemain
         /// Single selection: the previous pick is cleared before the new one is marked, so only one
         /// widget looks chosen.
         /// </summary>
-        private void OnClick(ItemShareNew itemFriend)
+        private void OnClick(ItemShareNew itemShare)
         {
             if (oldItem != null)
             {
                 oldItem.SetChoosen(false);
             }
-            oldItem = itemFriend;
-            itemFriendClick = itemFriend;
-            itemFriend.SetChoosen(true);
+            oldItem = itemShare;
+            itemShareClick = itemShare;
+            itemShare.SetChoosen(true);
             EnableButtonShare(true);
         }
 
@@ -193,25 +193,25 @@ namespace zaldaza.scenemain
         {
             // Nothing happens until a widget has been clicked, because the share buttons only
             // appear after a selection.
-            if (itemFriendClick == null) return;
+            if (itemShareClick == null) return;
 
-            if (itemFriendClick.shareModel == null) return;
+            if (itemShareClick.shareModel == null) return;
 
             // Each branch passes the Resources asset name of the image to share; the id comes from
             // the slot order set in LoadItem.
-            if (itemFriendClick.shareModel.id == "0")
+            if (itemShareClick.shareModel.id == "0")
             {
                 ShareImageFacebook("ImageShareSocial");
             }
-            else if (itemFriendClick.shareModel.id == "1")
+            else if (itemShareClick.shareModel.id == "1")
             {
                 ShareImageInstagram("ImageShareSocial");                
             }
-            else if (itemFriendClick.shareModel.id == "2")
+            else if (itemShareClick.shareModel.id == "2")
             {
                 ShareImageSnapchat("ImageShareSocial");                
             }
-            else if(itemFriendClick.shareModel.id == "3")
+            else if(itemShareClick.shareModel.id == "3")
             {
                 ShareImageWhatapps("ImageShareSocial");                
             }
@@ -292,14 +292,14 @@ namespace zaldaza.scenemain
         {
             try
             {
-                Texture2D sc = (Texture2D)Resources.Load(nameImage);
-                byte[] b = sc.EncodeToPNG();
+                Texture2D img = (Texture2D)Resources.Load(nameImage);
+                byte[] pngShareImage = img.EncodeToPNG();
 
                 // The name is stamped to the second, e.g. 2024-01-05-143012.png; two shares in the
                 // same second write to the same file. Files are never deleted here.
-                string path1 = System.IO.Path.Combine(Application.persistentDataPath, System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
-                Debug.Log(path1);
-                System.IO.File.WriteAllBytes(path1, b);
+                string path = System.IO.Path.Combine(Application.persistentDataPath, System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
+                Debug.Log(path);
+                System.IO.File.WriteAllBytes(path, pngShareImage);
                 AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
                 AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
                 intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
@@ -310,7 +310,7 @@ namespace zaldaza.scenemain
                 // A content URI of the app's file provider (Plugins/Android), with the right to read it:
                 // Android 7 and later refuse a file:// URI in an intent.
                 AndroidJavaObject uriObject = new AndroidJavaClass("androidx.core.content.FileProvider").CallStatic<AndroidJavaObject>("getUriForFile",
-                    currentActivity, currentActivity.Call<string>("getPackageName") + ".fileprovider", new AndroidJavaObject("java.io.File", path1));
+                    currentActivity, currentActivity.Call<string>("getPackageName") + ".fileprovider", new AndroidJavaObject("java.io.File", path));
                 intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
                 intentObject.Call<AndroidJavaObject>("addFlags", intentClass.GetStatic<int>("FLAG_GRANT_READ_URI_PERMISSION"));
                 intentObject.Call<AndroidJavaObject>("setType", "image/png");
@@ -339,12 +339,12 @@ namespace zaldaza.scenemain
         {
             try
             {
-                Texture2D sc = (Texture2D)Resources.Load(nameImage);
-                byte[] b = sc.EncodeToPNG();
+                Texture2D img = (Texture2D)Resources.Load(nameImage);
+                byte[] pngShareImage = img.EncodeToPNG();
                 
-                string path1 = System.IO.Path.Combine(Application.persistentDataPath, System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
-                Debug.Log(path1);
-                System.IO.File.WriteAllBytes(path1, b);
+                string path = System.IO.Path.Combine(Application.persistentDataPath, System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
+                Debug.Log(path);
+                System.IO.File.WriteAllBytes(path, pngShareImage);
                 AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
                 AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
                 intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
@@ -353,7 +353,7 @@ namespace zaldaza.scenemain
                 intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), subject);
                 intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), body);
                 AndroidJavaObject uriObject = new AndroidJavaClass("androidx.core.content.FileProvider").CallStatic<AndroidJavaObject>("getUriForFile",
-                    currentActivity, currentActivity.Call<string>("getPackageName") + ".fileprovider", new AndroidJavaObject("java.io.File", path1));
+                    currentActivity, currentActivity.Call<string>("getPackageName") + ".fileprovider", new AndroidJavaObject("java.io.File", path));
                 intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
                 intentObject.Call<AndroidJavaObject>("addFlags", intentClass.GetStatic<int>("FLAG_GRANT_READ_URI_PERMISSION"));
                 intentObject.Call<AndroidJavaObject>("setType", "image/png");
@@ -378,12 +378,12 @@ namespace zaldaza.scenemain
         {
             try
             {
-                Texture2D sc = (Texture2D)Resources.Load(nameImage);
-                byte[] b = sc.EncodeToPNG();
+                Texture2D img = (Texture2D)Resources.Load(nameImage);
+                byte[] pngShareImage = img.EncodeToPNG();
                 
-                string path1 = System.IO.Path.Combine(Application.persistentDataPath, System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
-                Debug.Log(path1);
-                System.IO.File.WriteAllBytes(path1, b);
+                string path = System.IO.Path.Combine(Application.persistentDataPath, System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
+                Debug.Log(path);
+                System.IO.File.WriteAllBytes(path, pngShareImage);
                 AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
                 AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
                 intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
@@ -392,7 +392,7 @@ namespace zaldaza.scenemain
                 intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), subject);
                 intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), body);
                 AndroidJavaObject uriObject = new AndroidJavaClass("androidx.core.content.FileProvider").CallStatic<AndroidJavaObject>("getUriForFile",
-                    currentActivity, currentActivity.Call<string>("getPackageName") + ".fileprovider", new AndroidJavaObject("java.io.File", path1));
+                    currentActivity, currentActivity.Call<string>("getPackageName") + ".fileprovider", new AndroidJavaObject("java.io.File", path));
                 intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
                 intentObject.Call<AndroidJavaObject>("addFlags", intentClass.GetStatic<int>("FLAG_GRANT_READ_URI_PERMISSION"));
                 intentObject.Call<AndroidJavaObject>("setType", "image/png");
@@ -418,12 +418,12 @@ namespace zaldaza.scenemain
         {
             try
             {
-                Texture2D sc = (Texture2D)Resources.Load(nameImage);
-                byte[] b = sc.EncodeToPNG();
+                Texture2D img = (Texture2D)Resources.Load(nameImage);
+                byte[] pngShareImage = img.EncodeToPNG();
 
-                string path1 = System.IO.Path.Combine(Application.persistentDataPath, System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
-                Debug.Log(path1);
-                System.IO.File.WriteAllBytes(path1, b);
+                string path = System.IO.Path.Combine(Application.persistentDataPath, System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
+                Debug.Log(path);
+                System.IO.File.WriteAllBytes(path, pngShareImage);
                 AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
                 AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
                 intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
@@ -432,7 +432,7 @@ namespace zaldaza.scenemain
                 intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), subject);
                 intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), body);
                 AndroidJavaObject uriObject = new AndroidJavaClass("androidx.core.content.FileProvider").CallStatic<AndroidJavaObject>("getUriForFile",
-                    currentActivity, currentActivity.Call<string>("getPackageName") + ".fileprovider", new AndroidJavaObject("java.io.File", path1));
+                    currentActivity, currentActivity.Call<string>("getPackageName") + ".fileprovider", new AndroidJavaObject("java.io.File", path));
                 intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
                 intentObject.Call<AndroidJavaObject>("addFlags", intentClass.GetStatic<int>("FLAG_GRANT_READ_URI_PERMISSION"));
                 intentObject.Call<AndroidJavaObject>("setType", "image/png");
