@@ -237,8 +237,7 @@ namespace ENET.API
 
 			IEnumerator WWWPostRegister(POST_Register.Request request, OnWWWCallback callback)
 			{
-				string firebaseKeyPush = string.Empty;
-				firebaseKeyPush = PlayerPrefs.GetString("firebaseKey");
+				string firebaseKeyPush = PlayerPrefs.GetString("firebaseKey");
 				if (!string.IsNullOrEmpty (firebaseKeyPush)) {
 					request.device_id = firebaseKeyPush;
 				} else {
@@ -293,8 +292,7 @@ namespace ENET.API
 
 				Dictionary<string, string> headers = new Dictionary<string, string> ();
 				headers.Add ("x-version", GameConst.version);
-				string firebaseKeyPush = string.Empty;
-				firebaseKeyPush = PlayerPrefs.GetString("firebaseKey");
+				string firebaseKeyPush = PlayerPrefs.GetString("firebaseKey");
 				if (!string.IsNullOrEmpty (firebaseKeyPush)) {
 					request.device_id = firebaseKeyPush;
 				} else {
@@ -664,9 +662,7 @@ namespace ENET.API
 
 			IEnumerator WWWGetProductByCategory(GET_ProductByCategory.Request request, OnWWWCallback callback)
 			{
-				string _url = "https://game-server.example/api/product-by-category";
-
-				StringBuilder url = new StringBuilder (_url);
+				StringBuilder url = new StringBuilder (URL_SERVER + API_GET_PRODUCTBYCATEGORY);
 				url.Append ("?").Append ("id=").Append (request.id);
 
 				Dictionary<string, string> headers = new Dictionary<string, string> ();
@@ -785,13 +781,13 @@ namespace ENET.API
 
 			IEnumerator WWWGetShareImage(GET_ShareImage.Request request, OnWWWCallback callback)
 			{
-				string _url = "https://game-server.example/api/share-facebook";
+				string url = URL_SERVER + API_GET_SHAREIMAGE;
 
 				Dictionary<string, string> headers = new Dictionary<string, string> ();
 				headers.Add ("Authorization", "Bearer " + UserInformation.Instance.UserData.token);
 				headers.Add ("x-version", GameConst.version);
 
-				using (WWW w = new WWW(_url.ToString(), null, headers))
+				using (WWW w = new WWW(url, null, headers))
 				{
 					yield return w;
 
@@ -826,13 +822,13 @@ namespace ENET.API
 
 			IEnumerator WWWGetShareImageFacebook(GET_ShareImage.Request request, OnWWWCallback callback)
 			{
-				string _url = URL_SERVER + API_GET_SHARE_FACEBOOK;
+				string url = URL_SERVER + API_GET_SHARE_FACEBOOK;
 
 				Dictionary<string, string> headers = new Dictionary<string, string> ();
 				headers.Add ("Authorization", "Bearer " + UserInformation.Instance.UserData.token);
 				headers.Add ("x-version", GameConst.version);
 
-				using (WWW w = new WWW(_url.ToString(), null, headers))
+				using (WWW w = new WWW(url, null, headers))
 				{
 					yield return w;
 
@@ -867,13 +863,13 @@ namespace ENET.API
 
 			IEnumerator WWWGetShareImageInstagram(GET_ShareImage.Request request, OnWWWCallback callback)
 			{
-				string _url = URL_SERVER + API_GET_SHARE_INSTAGRAM;
+				string url = URL_SERVER + API_GET_SHARE_INSTAGRAM;
 
 				Dictionary<string, string> headers = new Dictionary<string, string> ();
 				headers.Add ("Authorization", "Bearer " + UserInformation.Instance.UserData.token);
 				headers.Add ("x-version", GameConst.version);
 
-				using (WWW w = new WWW(_url.ToString(), null, headers))
+				using (WWW w = new WWW(url, null, headers))
 				{
 					yield return w;
 
@@ -908,13 +904,13 @@ namespace ENET.API
 
 			IEnumerator WWWGetShareImageSnapchat(GET_ShareImage.Request request, OnWWWCallback callback)
 			{
-				string _url = URL_SERVER + API_GET_SHARE_SNAPCHAT;
+				string url = URL_SERVER + API_GET_SHARE_SNAPCHAT;
 
 				Dictionary<string, string> headers = new Dictionary<string, string> ();
 				headers.Add ("Authorization", "Bearer " + UserInformation.Instance.UserData.token);
 				headers.Add ("x-version", GameConst.version);
 
-				using (WWW w = new WWW(_url.ToString(), null, headers))
+				using (WWW w = new WWW(url, null, headers))
 				{
 					yield return w;
 
@@ -949,13 +945,13 @@ namespace ENET.API
 
 			IEnumerator WWWGetShareImageWhatapps(GET_ShareImage.Request request, OnWWWCallback callback)
 			{
-				string _url = URL_SERVER + API_GET_SHARE_WHATAPPS;
+				string url = URL_SERVER + API_GET_SHARE_WHATAPPS;
 
 				Dictionary<string, string> headers = new Dictionary<string, string> ();
 				headers.Add ("Authorization", "Bearer " + UserInformation.Instance.UserData.token);
 				headers.Add ("x-version", GameConst.version);
 
-				using (WWW w = new WWW(_url.ToString(), null, headers))
+				using (WWW w = new WWW(url, null, headers))
 				{
 					yield return w;
 
@@ -990,9 +986,7 @@ namespace ENET.API
 
 			IEnumerator WWWGetProductByCountry(GET_ProductByCountry.Request request, OnWWWCallback callback)
 			{
-				string _url = "https://game-server.example/api/product-by-country";
-
-				StringBuilder url = new StringBuilder (_url);
+				StringBuilder url = new StringBuilder (URL_SERVER + API_GET_PRODUCTBYCOUNTRY);
 				url.Append ("?").Append ("code=").Append (request.code);
 				
 				Dictionary<string, string> headers = new Dictionary<string, string> ();
@@ -1156,9 +1150,7 @@ namespace ENET.API
 				headers.Add ("Authorization", string.Format ("Bearer {0}" ,UserInformation.Instance.UserData.token));
 				headers.Add ("x-version", GameConst.version);
 
-				string _url = "https://game-server.example/api/game/start";
-
-				StringBuilder url = new StringBuilder (_url);
+				StringBuilder url = new StringBuilder (URL_SERVER + API_ACTION_STARTLEVEL);
 				url.Append ("?").Append ("level=").Append (request.level).Append ("&product_id=").Append (request.product_id);
 
 				using (WWW w = new WWW(url.ToString(), null, headers))
@@ -1200,9 +1192,7 @@ namespace ENET.API
 				headers.Add ("Authorization", string.Format ("Bearer {0}" ,UserInformation.Instance.UserData.token));
 				headers.Add ("x-version", GameConst.version);
 
-				string _url = "https://game-server.example/api/game/end";
-
-				StringBuilder url = new StringBuilder (_url);
+				StringBuilder url = new StringBuilder (URL_SERVER + API_ACTION_ENDGAME);
 				url.Append ("?status=").Append (request.status);
 
 				Debug.Log (url);
@@ -1247,9 +1237,9 @@ namespace ENET.API
 				headers.Add ("Authorization", "Bearer " + UserInformation.Instance.UserData.token);
 				headers.Add ("x-version", GameConst.version);
 
-				string _url = "https://game-server.example/api/shop";
+				string url = URL_SERVER + API_GET_SHOP;
 
-				using (WWW w = new WWW(_url, null, headers))
+				using (WWW w = new WWW(url, null, headers))
 				{
 					yield return w;
 
@@ -1568,7 +1558,7 @@ namespace ENET.API
 				Dictionary<string, string> headers = new Dictionary<string, string> ();
 				headers.Add ("Authorization", string.Format ("Bearer {0}" ,request.token));
 				headers.Add ("x-version", GameConst.version);
-				string url = "https://game-server.example/api/game/winners?page=" + idPage.ToString();
+				string url = URL_SERVER + API_GET_WINNERLIST + idPage.ToString();
 
 				using (WWW w = new WWW(url, null, headers))
 				{

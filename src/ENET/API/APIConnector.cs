@@ -130,7 +130,7 @@ namespace ENET.API
 			request.email = email;
 			request.password = password;
 
-			request.language = request.language = GameConst.LanguageToInt(PlayerPrefs.GetString("language", Language.English.ToString()));
+			request.language = GameConst.LanguageToInt(PlayerPrefs.GetString("language", Language.English.ToString()));
 
 			// The coroutine fills in device_id from the stored Firebase key, or a single space
 			// when none is stored. It also sets the language again from the same preference. This
