@@ -26,11 +26,11 @@ public class ItemFriend : MonoBehaviour {
     }
 
     IEnumerator GetTexture(string url) {
-        using (WWW _Http = new WWW(url)) {
-            yield return _Http;
+        using (WWW www = new WWW(url)) {
+            yield return www;
 
-            if (string.IsNullOrEmpty(_Http.error)) {
-                avata.texture = _Http.texture;
+            if (string.IsNullOrEmpty(www.error)) {
+                avata.texture = www.texture;
             }
         }
     }

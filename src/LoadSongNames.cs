@@ -39,10 +39,10 @@ public class LoadSongNames : MonoBehaviour
         try
         {
             string songData = string.Empty;
-            using (AndroidJavaObject toastExample = new AndroidJavaObject("enet.utils.musicplayer.MusicHelper"))
+            using (AndroidJavaObject musicHelper = new AndroidJavaObject("enet.utils.musicplayer.MusicHelper"))
             {
                 //Call any Java function from the class:
-                songData = toastExample.Call<string>("getAllSongsInfo");
+                songData = musicHelper.Call<string>("getAllSongsInfo");
             }
 
             //json to object

@@ -210,17 +210,17 @@ public class UIGamePlayFlappyBird : MonoBehaviour
     {
     }
 
-    float s = 0;
+    float pauseTime = 0;
     void OnApplicationPause(bool pauseStatus)
     {
-        Debug.Log("----------: " + s);
+        Debug.Log("----------: " + pauseTime);
         Debug.Log(Time.realtimeSinceStartup);
         // Only a return from a pause counts, not the call as the object starts.
         if (pauseStatus == false && isPaused)
         {
             // Takes off the whole seconds spent paused: paused at 100.0 and back at 107.6 removes
             // 7, so a budget of 10 becomes 3.
-            countDownResume -= (int)(Time.realtimeSinceStartup - s);
+            countDownResume -= (int)(Time.realtimeSinceStartup - pauseTime);
             if (countDownResume < 0)
             {
                 countDownResume = 0;
@@ -235,7 +235,7 @@ public class UIGamePlayFlappyBird : MonoBehaviour
         // Stamps both pausing and returning, so the next return measures only the time since the
         // app went to the background.
         isPaused = pauseStatus;
-        s = Time.realtimeSinceStartup;
+        pauseTime = Time.realtimeSinceStartup;
     }
 
     void OnGUI()

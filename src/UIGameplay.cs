@@ -28,7 +28,7 @@ public class UIGameplay : MonoBehaviour
 
     bool isPaused;
 
-    float s = 0f;
+    float pauseTime = 0f;
 
 
     void Awake()
@@ -213,7 +213,7 @@ public class UIGameplay : MonoBehaviour
             // Whole seconds spent away are taken from the pause budget: 30 left and 12.7 s away
             // gives 18. Exactly 0 is not below zero, so CountDownResumeGame then refills it to
             // maxTimeStop.
-            countDownResume = countDownResume - (int)(Time.realtimeSinceStartup - s);
+            countDownResume = countDownResume - (int)(Time.realtimeSinceStartup - pauseTime);
             if (countDownResume < 0)
             {
                 countDownResume = 0;
@@ -227,7 +227,7 @@ public class UIGameplay : MonoBehaviour
         }
         // Recorded on both pause and resume, so the next resume measures from the last change.
         isPaused = pauseStatus;
-        s = Time.realtimeSinceStartup;
+        pauseTime = Time.realtimeSinceStartup;
     }
 
     void OnGUI()
