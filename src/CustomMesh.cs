@@ -6,19 +6,18 @@ using UnityEngine;
 public class CustomMesh : MonoBehaviour
 {
 
-    PolygonCollider2D pc2;
+    PolygonCollider2D polygonCollider;
     void Start()
     {
         Setup();
     }
     void Setup()
     {
-        pc2 = gameObject.GetComponent<PolygonCollider2D>();
-        int totalPointsInShape = 0;
-        totalPointsInShape = pc2.GetTotalPointCount();
+        polygonCollider = gameObject.GetComponent<PolygonCollider2D>();
+        int totalPointsInShape = polygonCollider.GetTotalPointCount();
         MeshFilter filter = GetComponent<MeshFilter>();
         Mesh msh = new Mesh();
-        Vector2[] points = pc2.points;
+        Vector2[] points = polygonCollider.points;
         Vector3[] vecs = new Vector3[totalPointsInShape];
         for (int i = 0; i < totalPointsInShape; i++)
         {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Runtime.InteropServices;
 
 public class FormatCoin
 {
@@ -9,7 +8,7 @@ public class FormatCoin
     /// </summary>
     public static string Format(int value)
     {
-        string rs = formatNumber((decimal)value);
+        string rs = formatNumber(value);
         if (rs.Length > 7)
         {
             rs = rs.Substring(0, 7) + "+";
@@ -17,7 +16,7 @@ public class FormatCoin
         return rs;
     }
 
-    public static string formatNumber([Optional]decimal valueIn )
+    public static string formatNumber(decimal valueIn = 0)
     {
         return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:N0}", valueIn);
     }

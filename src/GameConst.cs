@@ -120,7 +120,7 @@ public class GameConst
         m_CountryCodes = new List<CountryCode>();
         // The cast yields null if the countryWin asset is missing, and reading .text then throws
         // NullReferenceException.
-        string jsonText = (((TextAsset)Resources.Load("countryWin")).text);
+        string jsonText = ((TextAsset)Resources.Load("countryWin")).text;
         var info =  JsonUtility.FromJson<MapCountryCode>(jsonText);
         m_CountryCodes.AddRange(info.records);
     }
@@ -137,12 +137,12 @@ public class GameConst
         male.code = EnumGender.Male.ToString();
         male.gender = Localization.Get(1020, true);
 
-        GenderCode fema = new GenderCode();
-        fema.code = EnumGender.Female.ToString();
-        fema.gender = Localization.Get(1021, true);
+        GenderCode female = new GenderCode();
+        female.code = EnumGender.Female.ToString();
+        female.gender = Localization.Get(1021, true);
 
         m_Gender[0] = male;
-        m_Gender[1] = fema;
+        m_Gender[1] = female;
     }
 
     public static void UpdateCountry()
@@ -157,12 +157,12 @@ public class GameConst
         male.code = EnumGender.Male.ToString();
         male.gender = Localization.Get(1020, true);
 
-        GenderCode fema = new GenderCode();
-        fema.code = EnumGender.Female.ToString();
-        fema.gender = Localization.Get(1021, true);
+        GenderCode female = new GenderCode();
+        female.code = EnumGender.Female.ToString();
+        female.gender = Localization.Get(1021, true);
 
         m_Gender.Add(male);
-        m_Gender.Add(fema);
+        m_Gender.Add(female);
     }
 
     public static string GetGenderCode(int id)

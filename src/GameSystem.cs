@@ -114,7 +114,7 @@ public class GameSystem : MonoBehaviour {
         // Run seconds divided by seconds per tile, plus 2. At level 0 with speed 5: 60 / (25.6 /
         // 5) = 11.7, which gives 11 + 2 = 13 tiles. A speed of 0 makes the divisor infinite and
         // gives 2 tiles.
-        int nTotalTile = (int)((60 + level * 30) / (mapDistance * 1f / player.Speed)) + 2;
+        int nTotalTile = (int)((60 + level * 30) / (mapDistance / player.Speed)) + 2;
         List<GameObject> pool = new List<GameObject>(tileTemplates);
 
         GameObject goSpawnRan;
