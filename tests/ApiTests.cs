@@ -10,7 +10,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 3: every APIConnector call through the server stand-in, each answer typed; then the
+/// Every APIConnector call through the server stand-in, each answer typed; then the
 /// branches the client rests on: refusals, a dead server, ShowError's four outcomes, Logout and
 /// TestAPI.
 /// </summary>

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 1: the climbing level (scn_game) as the host builds it, and the rules it rests on.
+/// The climbing level (scn_game) as the host builds it, and the rules it rests on.
 /// </summary>
 public class ClimbingLevelTests : GameTest
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 2: the second game's timer screen (scn_game_flapy). Its count-down takes 4.5 s, then the
+/// The second game's timer screen (scn_game_flapy). Its count-down takes 4.5 s, then the
 /// level timer ticks each second, so at 6 s it has ticked once.
 /// </summary>
 public class FlapyTests : GameTest

@@ -3,7 +3,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Job 12: number formats, and the country, gender and language look-ups of GameConst.
+/// Number formats, and the country, gender and language look-ups of GameConst.
 /// </summary>
 public class FormatAndLookupTests
 {

@@ -12,7 +12,7 @@ using Xunit;
 using zaldaza.scenemain;
 
 /// <summary>
-/// Jobs 4 to 9: the main scene as the host builds it, against the server stand-in: home,
+/// The main scene as the host builds it, against the server stand-in: home,
 /// prize carousel, get more coins, coin shop, share for coins and the invite popup; then the
 /// rules they rest on.
 /// </summary>
@@ -78,7 +78,7 @@ public class MainSceneTests : GameTest
         return Make.Get<Component>(Main, field).gameObject.activeSelf;
     }
 
-    // Job 4
+    // Home
     [Fact]
     public void HomeShowsTheCountrysCardsSavesTheChoiceAndACardOpensTheLevelChooser()
     {
@@ -220,7 +220,7 @@ public class MainSceneTests : GameTest
         Assert.False(cup.gameObject.activeSelf);
     }
 
-    // Job 5: the carousel of the United States' five prizes.
+    // The carousel of the United States' five prizes.
     private ScrollRect UsCarousel()
     {
         Register("AE");
@@ -295,7 +295,7 @@ public class MainSceneTests : GameTest
         Assert.Equal(position, slider.horizontalNormalizedPosition);
     }
 
-    // Job 6
+    // Get more coins
     [Fact]
     public void GetMoreCoinsCountsTheFreeCoinSecondsDownAndTheBackKeyGoesHome()
     {
@@ -313,7 +313,7 @@ public class MainSceneTests : GameTest
         Assert.True(Active("popupHome"));
     }
 
-    // The issue asks for an interstitial before each; the code shows none before buying.
+    // Earn, redeem and invite show an interstitial first; buying shows none.
     [Theory]
     [InlineData("ShowPopupEarnit", "popupEarnItAndSend", 1)]
     [InlineData("OnClickRequestIt", "popupRedeemit", 1)]
@@ -397,7 +397,7 @@ public class MainSceneTests : GameTest
         Assert.Equal(Localization.Get(2122), Shown(Notice));
     }
 
-    // Job 7
+    // Coin shop
     private void OpenShop()
     {
         Run("click UIMain.OnClickCoin", "wait 0.1", "click PopupGetMoreCoin.OnClickBuy", "wait 0.1");
@@ -446,7 +446,7 @@ public class MainSceneTests : GameTest
         Assert.Contains("coins 1", Run("login " + email + " secret1"));
     }
 
-    // Job 8
+    // Share for coins
     private ItemShareNew[] OpenShare()
     {
         Run("click UIMain.OnClickCoin", "wait 0.1", "click PopupGetMoreCoin.OnClickInviteIt");
@@ -513,7 +513,7 @@ public class MainSceneTests : GameTest
         Assert.Equal(coins, Coins);
     }
 
-    // Job 9
+    // Invite popup
     [Fact]
     public void TheInvitePopupShowsItsTexts()
     {

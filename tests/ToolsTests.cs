@@ -8,7 +8,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Jobs 10, 11, 13 and 14: the log viewer and Google Play Games start (scn_login), the country
+/// The log viewer and Google Play Games start (scn_login), the country
 /// dropdown (scn_main), the music list, date picker and share, the polygon mesh and the shake.
 /// </summary>
 public class ToolsTests : GameTest
